@@ -25,4 +25,38 @@ public class MapTests : SceneTest
         mm.changeRange(20, 20, true);
         Assert.Equal(new[] { 11, 12, 11, 22, 21 }, new[] { left.gameObject.layer, right.gameObject.layer, moving.gameObject.layer, zones[0].layer, zones[1].layer });
     }
+
+    [Fact]
+    public void TheDividerShowsOneSideOfPxAndHidesTheOtherInBothDirectionsAndOnlyOnAChange()
+    {
+        PlayerMove p = playerAt(-6, sounds());
+        MapManager mm = mapFor(p);
+        BlockData[] b = { block(mm, true, -4, 0, 0), block(mm, true, 4, 0, 0), block(mm, false, -4, 0, 0), block(mm, false, 4, 0, 0), block(mm, true, 0, 0, 0) };
+        run(1);
+        mm.changePx(0, true, true, false);
+        Assert.Equal(new[] { 11, 10, 13, 12 }, new[] { b[0].gameObject.layer, b[1].gameObject.layer, b[2].gameObject.layer, b[3].gameObject.layer });
+        Assert.False(p.miroPlayerList[0].isShow);
+        mm.changePx(0, false, true, false);
+        Assert.Equal(new[] { 10, 11, 12, 13 }, new[] { b[0].gameObject.layer, b[1].gameObject.layer, b[2].gameObject.layer, b[3].gameObject.layer });
+        Assert.True(p.miroPlayerList[0].isShow);
+        b[0].gameObject.layer = 0;
+        mm.changePx(0, false, true, false);
+        Assert.Equal(0, b[0].gameObject.layer);
+
+        // Column 21 lies between px * 2 and px * 2 + 1 here, so dirV decides it.
+        mm.changePx(0.25f, true, true, false);
+        Assert.Equal(11, b[4].gameObject.layer);
+        mm.changePx(0.25f, true, false, false);
+        Assert.Equal(10, b[4].gameObject.layer);
+    }
+
+    [Fact]
+    public void InRangeTakesItsEndsInEitherOrderAndInnerIsTheHalfOpenInside()
+    {
+        Assert.True(MapManager.inRange(5, 1, true, 1));
+        Assert.False(MapManager.inRange(5, 1, true, 5));
+        Assert.True(MapManager.inRange(5, 1, false, 5));
+        Assert.False(MapManager.inRange(1, 5, false, 3));
+        Assert.True(MapManager.inRange(1, 5, false, 0));
+    }
 }
