@@ -187,7 +187,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return parentT; }
-            set { SetParent(value); }
         }
 
         public void SetParent(Transform p, bool worldPositionStays = true)
