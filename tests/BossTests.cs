@@ -93,7 +93,7 @@ public class BossTests : SceneTest
         Assert.Equal(-5f, boss.LMonster.transform.position.x, 1);
         until(83.05f);
         Assert.Equal(1, played("dead"));
-        Assert.Equal(2, Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "explosion").Length);
+        Assert.Equal(2, explosions().Length);
         until(83.2f);
         Assert.Equal(new Vector2(100, -100), (Vector2)boss.transform.position);
     }

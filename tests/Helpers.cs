@@ -38,6 +38,11 @@ public abstract class SceneTest
         return output.ToString().Split('\n').Count(l => l == "sound: " + name);
     }
 
+    protected static GameObject[] explosions()
+    {
+        return Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "explosion");
+    }
+
     /// <summary>
     /// A solid ground on layer 10 whose top is y = 0.
     /// </summary>

@@ -5,11 +5,6 @@ using static Level;
 
 public class LifeTests : SceneTest
 {
-    static int explosions()
-    {
-        return Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "explosion").Length;
-    }
-
     [Fact]
     public void RStartsADeathThatParksThePlayerResetsLowPlatformsAndRespawnsAtTheCheckpoint()
     {
@@ -23,13 +18,13 @@ public class LifeTests : SceneTest
         run(1, KeyCode.R);
         Assert.Equal(1, played("dead"));
         Assert.True(life.onDead);
-        Assert.Equal(2, explosions());
+        Assert.Equal(2, explosions().Length);
         run(9);
         Assert.Equal(new Vector2(0, -50), (Vector2)p.transform.position);
         Assert.Equal(3, plat.transform.position.y);
         run(143);
         Assert.Equal(0, plat.transform.position.y);
-        Assert.Equal(2, explosions());
+        Assert.Equal(2, explosions().Length);
         Assert.Equal(-50, p.transform.position.y);
         run(5);
         Assert.Equal(new Vector3(2, 1, 5), p.transform.position);
@@ -82,7 +77,7 @@ public class LifeTests : SceneTest
         cb.test = true;
         run(1);
         Assert.False(cb.test);
-        GameObject g = Array.Find(GameObject.FindGameObjectsWithTag("Untagged"), o => o.name == "explosion");
+        GameObject g = explosions()[0];
         pixelBoom pb = g.GetComponent<pixelBoom>();
         Assert.Equal(new Vector3(-50, 0, 0), g.transform.position);
         Assert.Equal(new Vector3(0, 0, 12), pb.pt.transform.position);
@@ -94,7 +89,7 @@ public class LifeTests : SceneTest
         Assert.True(pb.pt.intensity < 4);
         Assert.True(pb.pt.pointLightOuterRadius > 3);
         run(20);
-        Assert.Equal(0, explosions());
+        Assert.Equal(0, explosions().Length);
     }
 
     [Fact]
