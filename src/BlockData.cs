@@ -153,8 +153,8 @@ public class BlockData : MonoBehaviour
     {
         dt = Time.deltaTime;
         updateAnime(dt);
-        // Moving blocks refresh PositionX every frame using the same +0.25 and +20 shift as Start,
-        // whatever the side.
-        if (isMove) PositionX = transform.position.x + 20.25f;
+        // Moving blocks refresh PositionX every frame using the same +0.25 and side's 20 shift as
+        // Start.
+        if (isMove) PositionX = transform.position.x + (isL ? 20.25f : -19.75f);
     }
 }

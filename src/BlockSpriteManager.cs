@@ -30,7 +30,7 @@ public class BlockSpriteManager : MonoBehaviour
         d1_0.a.Add(new Vector2(0,8));d1_0.a.Add(new Vector2(0,16));d1_0.a.Add(new Vector2(0,24));d1_0.a.Add(new Vector2(0,32));
         d1_0.d.Add(new Vector2(40,8));d1_0.d.Add(new Vector2(40,16));d1_0.d.Add(new Vector2(40,24));d1_0.d.Add(new Vector2(40,32));
         
-        d1_0.z.Add(new Vector2(0,0));d1_0.z.Add(new Vector2(0,48));
+        d1_0.z.Add(new Vector2(0,0));d1_0.z.Add(new Vector2(48,0));
         d1_0.x.Add(new Vector2(8,0));d1_0.x.Add(new Vector2(16,0));d1_0.x.Add(new Vector2(24,0));d1_0.x.Add(new Vector2(32,0));
         d1_0.c.Add(new Vector2(40,0));d1_0.c.Add(new Vector2(56,0));
 

@@ -504,8 +504,8 @@ public class MapManager : MonoBehaviour
         }
     }
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs before any Start, so the groups exist when blocks and dead zones register
+    void Awake()
     {
         mapGroupList = new MapGroup[gn];
         for (int i = 0; i < gn; i++)

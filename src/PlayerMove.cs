@@ -531,9 +531,9 @@ public void setSprite(Sprite s,int st,int fr)
 		}
 		else
 		{
-			// A is paired with the right arrow and D with the left arrow, and A sets moveState -1.
-			if(Input.GetKey(KeyCode.A)||Input.GetKey(KeyCode.RightArrow)){a=true;}
-			if(Input.GetKey(KeyCode.D)||Input.GetKey(KeyCode.LeftArrow)){d=true;}
+			// A is paired with the left arrow and D with the right arrow, and A sets moveState -1.
+			if(Input.GetKey(KeyCode.A)||Input.GetKey(KeyCode.LeftArrow)){a=true;}
+			if(Input.GetKey(KeyCode.D)||Input.GetKey(KeyCode.RightArrow)){d=true;}
 
 			if(Input.GetKey(KeyCode.S)||Input.GetKey(KeyCode.DownArrow)){s=true;}
 

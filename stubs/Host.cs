@@ -33,8 +33,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Runs one frame of length dt with the given keys held: Start for what has not started,
-        /// Update, the physics step, then the pending destroys.
+        /// Runs one frame of length dt with the given keys held: Awake, then Start, for what has not
+        /// started, Update, the physics step, then the pending destroys.
         /// </summary>
         public static void Frame(float dt, params KeyCode[] keys)
         {
@@ -42,6 +42,11 @@ namespace UnityEngine
             held = new HashSet<KeyCode>(keys);
             Time.deltaTime = dt;
             List<Component> scene = new List<Component>(components);
+            foreach (Component c in scene)
+            {
+                MonoBehaviour m = c as MonoBehaviour;
+                if (m != null && !started.Contains(m) && m.gameObject.activeInHierarchy) call(m, "Awake");
+            }
             foreach (Component c in scene)
             {
                 MonoBehaviour m = c as MonoBehaviour;

@@ -25,13 +25,13 @@ public class PlayerTests : SceneTest
         Assert.Equal(x - 20, p.miroPlayerList[1].transform.position.x, 4);
         Assert.Same(sr.sprite, p.miroPlayerList[0].GetComponent<SpriteRenderer>().sprite);
         Assert.Same(sr.sprite, p.otherSprite.sprite);
-        run(20, KeyCode.RightArrow);
+        run(20, KeyCode.LeftArrow);
         Assert.Equal(-5, rb.velocity.x);
         Assert.True(sr.flipX);
         Assert.True(p.miroPlayerList[1].GetComponent<SpriteRenderer>().flipX);
-        run(40, KeyCode.LeftArrow, KeyCode.A);
+        run(40, KeyCode.RightArrow, KeyCode.A);
         Assert.Equal(0, rb.velocity.x);
-        run(40, KeyCode.LeftArrow);
+        run(40, KeyCode.RightArrow);
         Assert.Equal(5, rb.velocity.x);
     }
 

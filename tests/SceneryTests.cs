@@ -83,6 +83,7 @@ public class SceneryTests : SceneTest
             { "stone", 'w', 0, 0, 8f, 0f }, { "grass", 'w', 0, 2, 24f, 40f }, { "grass", 'd', 1, 5, 32f, 16f },
             { "grass", 'e', 2, 0, 24f, 24f }, { "dirt", 'q', 0, 1, 0f, 40f }, { "dirt", 'x', 1, 1, 24f, 8f },
             { "dirt", 'c', 2, 0, 24f, 16f }, { "brick", 'z', 0, 0, 0f, 0f }, { "brick", 'e', 0, 0, 8f, 8f },
+            { "grass", 'z', 0, 1, 48f, 0f },
         };
         SpriteRenderer[] r = new SpriteRenderer[tiles.GetLength(0)];
         for (int i = 0; i < r.Length; i++)
@@ -105,7 +106,7 @@ public class SceneryTests : SceneTest
         }
         bsm.setSprite = true;
         run(1);
-        Assert.Equal("10blocks have set. 1blocks not find texture\n", output.ToString());
+        Assert.Equal("11blocks have set. 1blocks not find texture\n", output.ToString());
         for (int i = 0; i < r.Length; i++)
         {
             Assert.Equal(new Rect((float)tiles[i, 4], (float)tiles[i, 5], 8, 8), r[i].sprite.rect);
