@@ -134,12 +134,12 @@ public static class Level
         return g;
     }
 
-    public static buTiggrt[] script(params int[] typeInfoGap)
+    public static buTrigger[] script(params int[] typeInfoGap)
     {
-        buTiggrt[] list = new buTiggrt[typeInfoGap.Length / 3];
+        buTrigger[] list = new buTrigger[typeInfoGap.Length / 3];
         for (int i = 0; i < list.Length; i++)
         {
-            list[i] = new buTiggrt { type = typeInfoGap[3 * i], info = typeInfoGap[3 * i + 1], time = typeInfoGap[3 * i + 2] };
+            list[i] = new buTrigger { type = typeInfoGap[3 * i], info = typeInfoGap[3 * i + 1], time = typeInfoGap[3 * i + 2] };
         }
         return list;
     }

@@ -12,14 +12,14 @@ public class buCreater : MonoBehaviour
     public buData bd;
     public SoundManager soundM;
 
-    public buTiggrt[] buList;
+    public buTrigger[] buList;
     public float totalTime;
     public bool st1;
 
-    public buTiggrt[] buList2;
+    public buTrigger[] buList2;
     public bool st2;
     public float totalTime2;
-    public buTiggrt[] buList3;
+    public buTrigger[] buList3;
     public bool st3;
     public float totalTime3;
 
@@ -159,7 +159,7 @@ public class buCreater : MonoBehaviour
 /// The after flag is not serialized, so every trigger fires again on each fresh load.
 /// </summary>
 [System.Serializable]
-public class buTiggrt
+public class buTrigger
 {
     public int type;
     public int info;

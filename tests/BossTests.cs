@@ -175,7 +175,7 @@ public class BossTests : SceneTest
     public void TimedTriggersFireOnceJustAfterTheirTime()
     {
         timeOnce t = new timeOnce(1);
-        buTiggrt b = new buTiggrt { time = 1 };
+        buTrigger b = new buTrigger { time = 1 };
         bool[] fired = { b.checkTime(1), b.checkTime(1.1f), b.checkTime(2) };
         Assert.Equal(new[] { false, true, false }, fired);
         t.checkTime(1);
