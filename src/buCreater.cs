@@ -39,7 +39,7 @@ public class buCreater : MonoBehaviour
         soundM.playSound("bu");
     }
 
-    public void CreattRound(bool isL, int N, float x, float y, float dg = 0)
+    public void CreateRound(bool isL, int N, float x, float y, float dg = 0)
     {
         // dg is an angle offset in degrees; for example, N = 8 gives bullets 45 degrees apart, all
         // turned by dg.
@@ -93,8 +93,8 @@ public class buCreater : MonoBehaviour
     {
         if (type == 0)
         {
-            if (info == 0) CreattRound(true, 8, -8.5f, -3.5f, 20);
-            else if (info == -1) CreattRound(false, 8, 1.5f, -3.5f, 20);
+            if (info == 0) CreateRound(true, 8, -8.5f, -3.5f, 20);
+            else if (info == -1) CreateRound(false, 8, 1.5f, -3.5f, 20);
         }
         if (type == 1)
         {
