@@ -14,8 +14,8 @@ class MapGroup
     public float x1, x2;
     public bool inner;
 
-    public BlockData[] moveBlickL;
-    public BlockData[] moveBlickR;
+    public BlockData[] moveBlockL;
+    public BlockData[] moveBlockR;
     public int moveBlockNumL;
     public int moveBlockNumR;
 
@@ -53,8 +53,8 @@ class MapGroup
             DDZLN[i] = 0;
             DDZRN[i] = 0;
         }
-        moveBlickL = new BlockData[1000];
-        moveBlickR = new BlockData[1000];
+        moveBlockL = new BlockData[1000];
+        moveBlockR = new BlockData[1000];
         moveBlockNumL = 0;
         moveBlockNumR = 0;
 
@@ -116,7 +116,7 @@ class MapGroup
     {
         if (isL)
         {
-            moveBlickL[moveBlockNumL] = bd;
+            moveBlockL[moveBlockNumL] = bd;
             moveBlockNumL++;
         }
     }
@@ -247,13 +247,13 @@ class MapGroup
             //处理moveBlcok
             for (int i = 0; i < moveBlockNumL; i++)
             {
-                if (MapManager.inRange(x1, x2, inner, moveBlickL[i].PositionX + 10))
+                if (MapManager.inRange(x1, x2, inner, moveBlockL[i].PositionX + 10))
                 {
-                    moveBlickL[i].show();
+                    moveBlockL[i].show();
                 }
                 else
                 {
-                    moveBlickL[i].unshow(true);
+                    moveBlockL[i].unshow(true);
                 }
             }
         }
