@@ -149,15 +149,15 @@ public class MaskManager : MonoBehaviour
             changePx(x2, true);
         }
     }
-    public void immChangePX(float x, bool witch)//false == L
+    public void immChangePX(float x, bool which)//false == L
     {
         // Sets px and its target at once, but moves pxx only as a target, so the lasers and masks
         // still slide.
-        changePx(x, witch, true);
-        changePxx(x, witch, false);
+        changePx(x, which, true);
+        changePxx(x, which, false);
     }
 
-    public void changePx(float x, bool witch, bool imm = false)//false == L
+    public void changePx(float x, bool which, bool imm = false)//false == L
     {
         // Positions are clamped to [-11, 11].
         if (x > 11)
@@ -168,7 +168,7 @@ public class MaskManager : MonoBehaviour
         {
             x = -11;
         }
-        if (witch)
+        if (which)
         {
             px2 = x;
             if (imm)
@@ -186,7 +186,7 @@ public class MaskManager : MonoBehaviour
         }
     }
 
-    public void changePxx(float x, bool witch, bool imm = false)//false == L
+    public void changePxx(float x, bool which, bool imm = false)//false == L
     {
         if (x > 11)
         {
@@ -196,7 +196,7 @@ public class MaskManager : MonoBehaviour
         {
             x = -11;
         }
-        if (witch)
+        if (which)
         {
             pxx2 = x;
             if (imm)
