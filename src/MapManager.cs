@@ -143,7 +143,7 @@ class MapGroup
         }
     }
 
-    public void setShow(float px, bool dir, bool driV, bool isL)
+    public void setShow(float px, bool dir, bool dirV, bool isL)
     {
         BlockData[,] BL = blockListR;
         int[] BN = blockNumR;
@@ -160,7 +160,7 @@ class MapGroup
                 {
                     // Column i is compared against px*2, so px is in column units halved; e.g. px
                     // 10 hides columns 0 to 20 and shows 22 and up, with column 21 decided by
-                    // driV.
+                    // dirV.
                     if (i <= px * 2f)
                     {
                         BL[i, j].unshow(true);
@@ -171,7 +171,7 @@ class MapGroup
                     }
                     else
                     {
-                        if (driV)
+                        if (dirV)
                         {
                             BL[i, j].unshow(true);
                         }
@@ -199,7 +199,7 @@ class MapGroup
                     }
                     else
                     {
-                        if (driV)
+                        if (dirV)
                         {
                             BL[i, j].show();
                         }
