@@ -17,7 +17,7 @@ public class CameraManager : MonoBehaviour
     public float playerH;
     public void setH(float h)
     {
-        Vector2 v = (Vector2)transform.position;
+        Vector2 v = transform.position;
         v.y = h;
         transform.position = v;
     }
